@@ -1,0 +1,170 @@
+namespace Quaribex.Update.Properties {
+    using System;
+    
+    
+    /// <summary>
+    ///   Une classe de ressources fortement typée pour la recherche de chaînes localisées, etc.
+    /// </summary>
+    // Cette classe a été générée automatiquement par la classe StronglyTypedResourceBuilder
+    // via un outil tel que ResGen ou Visual Studio.
+    // Pour ajouter ou supprimer un membre, modifiez votre fichier .ResX, puis réexécutez ResGen
+    // avec l'option /str ou régénérez votre projet VS.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   Retourne l'instance ResourceManager mise en cache utilisée par cette classe.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Quaribex.Update.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Remplace la propriété CurrentUICulture du thread actuel pour toutes
+        ///   les recherches de ressources à l'aide de cette classe de ressource fortement typée.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Exception whilst loading available updates (e.g. no internet connection) : {0} {0}Study application {1}(version {2}), installed in {3} earlier.
+        /// </summary>
+        internal static string ExceptionUpdateCannotLoad {
+            get {
+                return ResourceManager.GetString("ExceptionUpdateCannotLoad", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Unable to save options (e.g. unauthorized, small screen).
+        /// </summary>
+        internal static string ExceptionOptionsCannotSave {
+            get {
+                return ResourceManager.GetString("ExceptionOptionsCannotSave", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Check the available updates you want to install.
+        /// </summary>
+        internal static string MessageCheckUpdatesToInstall {
+            get {
+                return ResourceManager.GetString("MessageCheckUpdatesToInstall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à An available update prevents your installed Study from functioning properly..
+        /// </summary>
+        internal static string MessageUpdateAvailable {
+            get {
+                return ResourceManager.GetString("MessageUpdateAvailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à No update currently available for your installed Study..
+        /// </summary>
+        internal static string MessageUpdateNone {
+            get {
+                return ResourceManager.GetString("MessageUpdateNone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Content Server unavailable or update is invalid..
+        /// </summary>
+        internal static string MessageUpdateCannotLoad {
+            get {
+                return ResourceManager.GetString("MessageUpdateCannotLoad", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Download {0}....
+        /// </summary>
+        internal static string MessageStatusDownloading {
+            get {
+                return ResourceManager.GetString("MessageStatusDownloading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Extraction {0}....
+        /// </summary>
+        internal static string MessageStatusExtracting {
+            get {
+                return ResourceManager.GetString("MessageStatusExtracting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Installation {0}....
+        /// </summary>
+        internal static string MessageStatusInstalling {
+            get {
+                return ResourceManager.GetString("MessageStatusInstalling", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Exception whilst installing available updates (e.g. no administrative privileges) : {0} {0}Study application will now exit..
+        /// </summary>
+        internal static string ExceptionUpdateCannotInstall {
+            get {
+                return ResourceManager.GetString("ExceptionUpdateCannotInstall", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Product.
+        /// </summary>
+        internal static string ListViewColumnProduct {
+            get {
+                return ResourceManager.GetString("ListViewColumnProduct", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Installed.
+        /// </summary>
+        internal static string ListViewColumnCurrentVersion {
+            get {
+                return ResourceManager.GetString("ListViewColumnCurrentVersion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Available.
+        /// </summary>
+        internal static string ListViewColumnNewVersion {
+            get {
+                return ResourceManager.GetString("ListViewColumnNewVersion", resourceCulture);
+            }
+        }
+    }
+}
