@@ -126,6 +126,7 @@ namespace Quaribex.Update
                 //read the index feed
                 XmlReader indexReader = XmlReader.Create(updateFeedUrl);
                 SyndicationFeed indexFeed = SyndicationFeed.Load(indexReader);
+                indexReader.Close();
                 //foreach (products feed in the index feed) do
                 foreach (SyndicationItem indexItem in indexFeed.Items)
                 {
@@ -140,6 +141,7 @@ namespace Quaribex.Update
                     //Read the products feed
                     XmlReader productReader = XmlReader.Create(indexItem.Links[0].Uri.AbsoluteUri);
                     SyndicationFeed productFeed = SyndicationFeed.Load(productReader);
+                    productReader.Close();
                     // foreach product do
                     foreach (SyndicationItem productItem in productFeed.Items)
                     {

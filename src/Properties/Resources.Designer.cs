@@ -51,7 +51,7 @@ namespace Quaribex.Update.Properties {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Exception whilst loading available updates (e.g. no internet connection) : {0} {0}Study application {1}(version {2}), installed in {3} earlier.
+        ///   Recherche une chaîne localisée semblable à Update cannot be loaded.
         /// </summary>
         internal static string ExceptionUpdateCannotLoad {
             get {
@@ -132,7 +132,7 @@ namespace Quaribex.Update.Properties {
         }
         
         /// <summary>
-        ///   Exception whilst installing available updates (e.g. no administrative privileges) : {0} {0}Study application will now exit..
+        ///   Recherche une chaîne localisée semblable à Update cannot be installed.
         /// </summary>
         internal static string ExceptionUpdateCannotInstall {
             get {
@@ -164,6 +164,45 @@ namespace Quaribex.Update.Properties {
         internal static string ListViewColumnNewVersion {
             get {
                 return ResourceManager.GetString("ListViewColumnNewVersion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une chaîne localisée semblable à Options cannot be loaded.
+        /// </summary>
+        internal static string ExceptionOptionsCannotLoad {
+            get {
+                return ResourceManager.GetString("ExceptionOptionsCannotLoad", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une ressource localisée de type System.Drawing.Icon.
+        /// </summary>
+        internal static System.Drawing.Icon update {
+            get {
+                object obj = ResourceManager.GetObject("update", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une ressource localisée de type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap update16 {
+            get {
+                object obj = ResourceManager.GetObject("update16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Recherche une ressource localisée de type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap update32 {
+            get {
+                object obj = ResourceManager.GetObject("update32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
     }
