@@ -57,7 +57,7 @@ namespace Quaribex.Update
             {
                 Trace.WriteLine(ex);
                 MessageBox.Show(
-                    Resources.ExceptionOptionsCannotSave,
+                    Resources.ExceptionOptionsCannotLoad,
                     this.Text,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
