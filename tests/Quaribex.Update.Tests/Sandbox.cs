@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Win32;
+using Pahvant.MSI;
 using Quaribex.Update.Stubs;
 
 namespace Quaribex.Update.Tests
@@ -15,11 +16,10 @@ namespace Quaribex.Update.Tests
         #region Fields
 
         public const string OPTIONS_KEY = @"Software\Quaribex\Update";
-        public const string FOLDER_VARIABLE = "MSI_PRODUCTS_FOLDER";
         public static readonly string Catalog = FindCatalog();
 
         readonly UpdateServer _Server;
-        readonly string _SavedFolder = Environment.GetEnvironmentVariable(FOLDER_VARIABLE);
+        readonly string _SavedFolder = Environment.GetEnvironmentVariable(Installer.FOLDER_VARIABLE);
         readonly string[] _SavedOptions;
 
         public readonly string ProductsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -37,7 +37,7 @@ namespace Quaribex.Update.Tests
             {
                 File.Copy(file, Path.Combine(ProductsFolder, Path.GetFileName(file)));
             }
-            Environment.SetEnvironmentVariable(FOLDER_VARIABLE, ProductsFolder);
+            Environment.SetEnvironmentVariable(Installer.FOLDER_VARIABLE, ProductsFolder);
 
             _Server = new UpdateServer(catalog ?? Catalog, 0);
             _Server.Start();
@@ -47,7 +47,7 @@ namespace Quaribex.Update.Tests
         public void Dispose()
         {
             _Server.Stop();
-            Environment.SetEnvironmentVariable(FOLDER_VARIABLE, _SavedFolder);
+            Environment.SetEnvironmentVariable(Installer.FOLDER_VARIABLE, _SavedFolder);
             Directory.Delete(ProductsFolder, true);
             Registry.CurrentUser.DeleteSubKeyTree(OPTIONS_KEY, false);
             if (_SavedOptions != null)
