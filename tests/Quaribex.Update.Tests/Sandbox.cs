@@ -16,13 +16,12 @@ namespace Quaribex.Update.Tests
         #region Fields
 
         public const string OPTIONS_KEY = @"Software\Quaribex\Update";
-        public static readonly string Catalog = FindCatalog();
+        static readonly string _Catalog = FindCatalog();
 
         readonly UpdateServer _Server;
         readonly string _SavedFolder = Environment.GetEnvironmentVariable(Installer.FOLDER_VARIABLE);
         readonly string[] _SavedOptions;
-
-        public readonly string ProductsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        readonly string _ProductsFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
         #endregion
 
@@ -32,14 +31,14 @@ namespace Quaribex.Update.Tests
             {
                 _SavedOptions = key == null ? null : Array.ConvertAll(key.GetValueNames(), n => n + "\n" + key.GetValue(n));
             }
-            Directory.CreateDirectory(ProductsFolder);
-            foreach (string file in Directory.GetFiles(Path.Combine(Catalog, "installed")))
+            Directory.CreateDirectory(_ProductsFolder);
+            foreach (string file in Directory.GetFiles(Path.Combine(_Catalog, "installed")))
             {
-                File.Copy(file, Path.Combine(ProductsFolder, Path.GetFileName(file)));
+                File.Copy(file, Path.Combine(_ProductsFolder, Path.GetFileName(file)));
             }
-            Environment.SetEnvironmentVariable(Installer.FOLDER_VARIABLE, ProductsFolder);
+            Environment.SetEnvironmentVariable(Installer.FOLDER_VARIABLE, _ProductsFolder);
 
-            _Server = new UpdateServer(catalog ?? Catalog, 0);
+            _Server = new UpdateServer(catalog ?? _Catalog, 0);
             _Server.Start();
             OptionsHelper.Save(new Options { ProxyConfig = ProxyConfig.Manual, ProxyUri = "127.0.0.1", ProxyPort = _Server.Port.ToString() });
         }
@@ -48,7 +47,7 @@ namespace Quaribex.Update.Tests
         {
             _Server.Stop();
             Environment.SetEnvironmentVariable(Installer.FOLDER_VARIABLE, _SavedFolder);
-            Directory.Delete(ProductsFolder, true);
+            Directory.Delete(_ProductsFolder, true);
             Registry.CurrentUser.DeleteSubKeyTree(OPTIONS_KEY, false);
             if (_SavedOptions != null)
             {
