@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Quaribex.Update
@@ -44,10 +45,18 @@ namespace Quaribex.Update
             //Optimize by not downloading the file if we already have it
             if (fileInfo.Exists)
             {
-                result = Extract(filePath);
-                if (!string.IsNullOrEmpty(result))
+                try
                 {
-                    return result;
+                    result = Extract(filePath);
+                    if (!string.IsNullOrEmpty(result))
+                    {
+                        return result;
+                    }
+                }
+                catch (SharpZipBaseException ex)
+                {
+                    //A truncated zip, as an interrupted download leaves, is downloaded again
+                    System.Diagnostics.Trace.WriteLine(ex);
                 }
             }
             Download(downloadUrl, filePath);

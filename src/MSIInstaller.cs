@@ -46,7 +46,7 @@ namespace Quaribex.Update
         /// <returns></returns>
         public int Install(string msiPath, string commandLine)
         {
-            Pahvant.MSI.Installer.EnableLog(InstallLogMode.ExtraDebug, msiPath.Replace(".msi", "." + DateTime.Now.ToString("yyMMdd") + ".log"), InstallLogAttributes.FlushEachLine);
+            Pahvant.MSI.Installer.EnableLog(InstallLogMode.ExtraDebug, System.IO.Path.ChangeExtension(msiPath, "." + DateTime.Now.ToString("yyMMdd") + ".log"), InstallLogAttributes.FlushEachLine);
             Package msiPackage = new Package(msiPath);
             _ProgressUpdate = 0;
             _MsiFileName = System.IO.Path.GetFileName(msiPath);

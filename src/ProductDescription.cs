@@ -186,7 +186,7 @@ namespace Quaribex.Update
                     foreach (KeyValuePair<Version, Version> pair in versionDitionary)
                     {
                         //The version is different bau we must be careful there is a new version
-                        if (!pair.Key.Equals(pair.Value))
+                        if (pair.Value != null && !pair.Key.Equals(pair.Value) && versionMapper.ContainsKey(pair.Value))
                         {
                             //now add to the dictionary of updates
                             dictionary.Add(versionMapper[pair.Key], productDictionary[versionMapper[pair.Value]]);

@@ -94,8 +94,10 @@ namespace Quaribex.Update
         /// <param name="e">The <see cref="T:System.EventArgs"/> instance containing the event data.</param>
         private void OptionsButton_Click(object sender, EventArgs e)
         {
-            OptionsForm objOptionsForm = new OptionsForm();
-            objOptionsForm.ShowDialog();
+            using (OptionsForm objOptionsForm = new OptionsForm())
+            {
+                objOptionsForm.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -154,7 +156,6 @@ namespace Quaribex.Update
                         MSIInstaller.SingleInstance.Install(path, productUpdate.CommandLine);
                     }
                 }
-                MSIInstaller.SingleInstance.OnProgressUpdate -= new EventHandler<ProgressEventArgs>(objDownloader_OnProgressUpdate);
 
             }
             catch (Exception ex)
@@ -168,6 +169,7 @@ namespace Quaribex.Update
             }
             finally
             {
+                MSIInstaller.SingleInstance.OnProgressUpdate -= new EventHandler<ProgressEventArgs>(objDownloader_OnProgressUpdate);
                 InstallButton.Enabled = false;
                 CloseButton.Enabled = true;
                 UpdateListView.Enabled = true;

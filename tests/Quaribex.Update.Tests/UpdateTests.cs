@@ -63,13 +63,20 @@ namespace Quaribex.Update.Tests
                 Dictionary<Guid, ProductDescription> updates = ProductDescription.GetAvailableProductUpdates();
                 ProductDescription update = updates[V10];
                 // Downloader reuses a zip that is already there
-                File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Quaribex", "Study-2.0.zip"));
+                string zipPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Quaribex", "Study-2.0.zip");
+                File.Delete(zipPath);
                 List<Action> actions = new List<Action>();
                 EventHandler<ProgressEventArgs> progress = (sender, e) => actions.Add(e.Action);
                 Downloader downloader = new Downloader();
                 downloader.OnProgressUpdate += progress;
                 MSIInstaller.SingleInstance.OnProgressUpdate += progress;
 
+                downloader.DownloadAndExtract(update.DownloadUri);
+                // An interrupted download leaves a cut zip, which is downloaded again
+                using (FileStream zip = File.OpenWrite(zipPath))
+                {
+                    zip.SetLength(100);
+                }
                 string msiPath = downloader.DownloadAndExtract(update.DownloadUri);
                 MSIInstaller.SingleInstance.Install(msiPath, MSIInstaller.EnumInstalledProducts(updates)[V10].CommandLine);
                 MSIInstaller.SingleInstance.OnProgressUpdate -= progress;
